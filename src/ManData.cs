@@ -14,7 +14,7 @@ public class ManData : MonoBehaviour {
 	public int sound = 1;
 	
 	// Use this for initialization
-	void Start () {
+	void Awake () {
 		
 		InitData();
 		// Keeps this object across scene loads, so level data and playing audio survive level
