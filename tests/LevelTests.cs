@@ -62,6 +62,9 @@ public class LevelTests
 			Assert.Equal("nums2_0", Sprite("Num1"));
 			Assert.Equal("tap", Get<exSpriteAnimation>("tap").playing);
 			Assert.Equal("Menu", Find("Wood Particle(Clone)").transform.parent.gameObject.name);
+			p.Do("wait 0.6", "tap Wood1");
+			Assert.Equal(0, Get<CountClick>("ClickCount").mClickCount);
+			Assert.False(Shown("tap"));
 		}
 	}
 

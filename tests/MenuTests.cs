@@ -121,6 +121,19 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void LoadingASceneThatIsNotBuiltLeavesTheGameWhereItIs()
+	{
+		using (Play p = new Play())
+		{
+			Get<ButtonObj>("play").SceName = "Nowhere";
+			p.Do("tap play");
+			Assert.Equal(new[] { "sound button", "no scene Nowhere" }, p.Since(3));
+			Assert.Equal("Menu", Engine.Scene);
+			Assert.NotNull(Find("play"));
+		}
+	}
+
+	[Fact]
 	public void GizmosDrawTheDesignBorder()
 	{
 		using (Play p = new Play(null, "--gizmos"))
