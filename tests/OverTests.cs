@@ -56,7 +56,7 @@ public class OverTests
 			Assert.DoesNotContain("sound star", p.Lines);
 			Assert.Equal("lcf_txt_levelfailed", Sprite("Result"));
 			Assert.Equal(new[] { "nums6_1", "nums6_2" }, new[] { Sprite("Num1"), Sprite("Num2") });
-			Assert.False(new[] { "Star1", "Star2", "Star3", "MenuNext" }.Any(Shown));
+			Assert.DoesNotContain(new[] { "Star1", "Star2", "Star3", "MenuNext" }, Shown);
 			Assert.Equal(new[] { 90f, -90f }, new[] { X("MenuReplay"), X("MenuBut") });
 		}
 		using (Over(60, true))
@@ -93,7 +93,7 @@ public class OverTests
 			Assert.True(Get<OverObj>("Panel").bRate);
 			p.Do("tap MenuReplay", "tap No");
 			Assert.Equal("Over", Engine.Scene);
-			Assert.False(new[] { "Rate", "No", "Yes" }.Any(Shown));
+			Assert.DoesNotContain(new[] { "Rate", "No", "Yes" }, Shown);
 			Assert.Equal(500, Find("Bg").transform.position.z);
 			Assert.Equal(1, p.Saved("DestroyData_RateCount"));
 			p.Do("tap MenuBut");
