@@ -139,7 +139,10 @@ public class LevelTests
 			p.Do("wait 3.2");
 			Assert.False(Shown("Timecount Fire"));
 			Assert.Equal("explode", Get<exSpriteAnimation>("Bomb").playing);
-			p.Do("wait 2");
+			Find("Wood2").transform.position = new Vector3(0, -115, 300);
+			p.Do("wait 1");
+			Assert.True(X("Wood2") > 0, "the explosion pushes a nearby block away");
+			p.Do("wait 1");
 			Assert.Single(p.Lines, "sound bomb");
 			Assert.Contains("scene Over", p.Lines);
 		}
