@@ -128,7 +128,7 @@ public class MenuTests
 			Get<ButtonObj>("play").SceName = "Nowhere";
 			p.Do("tap play");
 			Assert.Equal(new[] { "sound button", "no scene Nowhere" }, p.Since(3));
-			Assert.Equal("Menu", Engine.Scene);
+			Assert.Equal("Menu", p.Scene);
 			Assert.NotNull(Find("play"));
 		}
 	}

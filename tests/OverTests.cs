@@ -10,7 +10,7 @@ public class OverTests
 	static Play Over(int n, bool win, params string[] options)
 	{
 		Play p = Level(n, options).Do(win ? "tap Wood2" : "tap Wood1", "wait 2.5");
-		Assert.Equal("Over", Engine.Scene);
+		Assert.Equal("Over", p.Scene);
 		return p;
 	}
 
@@ -73,9 +73,9 @@ public class OverTests
 		using (Play p = Over(1, true))
 		{
 			p.Do("tap MenuReplay");
-			Assert.Equal("sce1", Engine.Scene);
+			Assert.Equal("sce1", p.Scene);
 			p.Do("tap Wood2", "wait 2.5", "tap MenuNext");
-			Assert.Equal("sce2", Engine.Scene);
+			Assert.Equal("sce2", p.Scene);
 			Assert.Equal(1, p.Saved("DestroyData_CurrentLevel"));
 			Assert.Equal("nums1_2", Sprite("lnum1"));
 		}
@@ -87,17 +87,17 @@ public class OverTests
 		using (Play p = Over(1, true))
 		{
 			p.Do("tap MenuBut");
-			Assert.Equal("Over", Engine.Scene);
+			Assert.Equal("Over", p.Scene);
 			Assert.True(new[] { "Rate", "No", "Yes" }.All(Shown));
 			Assert.Equal(-100, Find("Bg").transform.position.z);
 			Assert.True(Get<OverObj>("Panel").bRate);
 			p.Do("tap MenuReplay", "tap No");
-			Assert.Equal("Over", Engine.Scene);
+			Assert.Equal("Over", p.Scene);
 			Assert.DoesNotContain(new[] { "Rate", "No", "Yes" }, Shown);
 			Assert.Equal(500, Find("Bg").transform.position.z);
 			Assert.Equal(1, p.Saved("DestroyData_RateCount"));
 			p.Do("tap MenuBut");
-			Assert.Equal("SelLevel", Engine.Scene);
+			Assert.Equal("SelLevel", p.Scene);
 			Assert.Equal(2, p.Saved("DestroyData_RateCount"));
 		}
 		using (Play p = new Play(new[] { "DestroyMapData=1", "DestroyData_LD_0_State=1", "DestroyData_RateCount=4" }))
@@ -106,7 +106,7 @@ public class OverTests
 			Assert.Equal(new[] { "sound button", "print Go to Dis Rate0.033333335", "activity StartRateDlg 10000" }, p.Lines.TakeLast(3));
 			Assert.Equal(1, p.Saved("DestroyData_bRate"));
 			p.Do("tap MenuReplay", "tap Wood2", "wait 2.5", "tap MenuBut");
-			Assert.Equal("SelLevel", Engine.Scene);
+			Assert.Equal("SelLevel", p.Scene);
 		}
 	}
 

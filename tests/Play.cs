@@ -42,6 +42,9 @@ public sealed class Play : IDisposable
 		return this;
 	}
 
+	/// <summary>The scene loaded last.</summary>
+	public string Scene => Lines.Last(l => l.StartsWith("scene ")).Substring(6);
+
 	/// <summary>The lines printed since the mark.</summary>
 	public List<string> Since(int mark) => Lines.Skip(mark).ToList();
 
