@@ -178,18 +178,7 @@ static class Scenes
 			r.AddComponent<RabbitObj>();
 			return r;
 		});
-		GameObject particle = Prefab(() =>
-		{
-			ParticleEmitter p = Go("Wood Particle", 0, 0, 200).AddComponent<ParticleEmitter>();
-			p.emit = p.autodestruct = true;
-			return p.gameObject;
-		});
-		GameObject decline = Prefab(() =>
-		{
-			ParticleEmitter p = Go("Decline", 0, 0, 200).AddComponent<ParticleEmitter>();
-			p.emit = p.autodestruct = true;
-			return p.gameObject;
-		});
+		GameObject particle = Prefab(() => Effect("Wood Particle")), decline = Prefab(() => Effect("Decline"));
 		GameObject cam = MainCamera();
 		cam.AddComponent<GameCheck>().RabbitObj = rabbit;
 		cam.AddComponent<IntroObj>();
@@ -235,6 +224,14 @@ static class Scenes
 		Hint("TotalAn", 250, 150);
 		Hint("IronAn", -300, -40);
 		Clouds(260);
+	}
+
+	/// <summary>A particle effect that emits when it starts and goes once its particles have died.</summary>
+	static GameObject Effect(string name)
+	{
+		ParticleEmitter p = Go(name, 0, 0, 200).AddComponent<ParticleEmitter>();
+		p.emit = p.autodestruct = true;
+		return p.gameObject;
 	}
 
 	static void Wood(string name, float x, GameObject particle)
