@@ -72,15 +72,18 @@ namespace UnityEngine
 		public Renderer renderer => GetComponent<Renderer>();
 		public Camera camera => GetComponent<Camera>();
 
-		public void SendMessage(string method)
+		public void SendMessage(string method) => Send(method, null);
+
+		/// <summary>Calls the method on each behaviour of the object, with its argument.</summary>
+		internal void Send(string method, object arg)
 		{
 			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour b) Engine.Call(b, method);
+				if (c is MonoBehaviour b) Engine.Call(b, method, arg);
 		}
 
-		public static GameObject Find(string name) => Engine.Live().Find(g => g.name == name);
-		public static GameObject FindGameObjectWithTag(string tag) => Engine.Live().Find(g => g.tag == tag);
-		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Live().FindAll(g => g.tag == tag).ToArray();
+		public static GameObject Find(string name) => Engine.objects.Find(g => Engine.IsLive(g) && g.name == name);
+		public static GameObject FindGameObjectWithTag(string tag) => Engine.objects.Find(g => Engine.IsLive(g) && g.tag == tag);
+		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.FindAll(g => Engine.IsLive(g) && g.tag == tag).ToArray();
 	}
 
 	public class Component : Object

@@ -139,16 +139,10 @@ namespace UnityEngine
 			foreach ((Collider a, Collider b) in now)
 				if (!contacts.Contains((a, b)))
 				{
-					Notify(a.gameObject, b.gameObject);
-					Notify(b.gameObject, a.gameObject);
+					a.gameObject.Send("OnCollisionEnter", new Collision { gameObject = b.gameObject });
+					b.gameObject.Send("OnCollisionEnter", new Collision { gameObject = a.gameObject });
 				}
 			contacts = now;
-		}
-
-		static void Notify(GameObject receiver, GameObject other)
-		{
-			foreach (Component c in receiver.components.ToArray())
-				if (c is MonoBehaviour b) Engine.Call(b, "OnCollisionEnter", new Collision { gameObject = other });
 		}
 	}
 }
