@@ -26,11 +26,11 @@ public class CreateData : MonoBehaviour {
 		IntPtr cls_UnityPlayer=AndroidJNI.FindClass("com/unity3d/player/UnityPlayer");
 		
 		IntPtr fid_Activity=AndroidJNI.GetStaticFieldID(cls_UnityPlayer,"currentActivity","Landroid/app/Activity;");
-		obj_Activity=AndroidJNI.GetStaticObjectField(cls_UnityPlayer,fid_Activity);
+		obj_Activity=AndroidJNI.NewGlobalRef(AndroidJNI.GetStaticObjectField(cls_UnityPlayer,fid_Activity));
 		
 		// The Java calls below only run when the current activity is an instance of this class;
 		// otherwise each call is skipped.
-		cls_OurAppNameActivityClass=AndroidJNI.FindClass("com/mitanix/destroybomb/DestroyerBombActivity");
+		cls_OurAppNameActivityClass=AndroidJNI.NewGlobalRef(AndroidJNI.FindClass("com/mitanix/destroybomb/DestroyerBombActivity"));
 	}
 	
 	void CallAdDisplay(int pos){
@@ -190,5 +190,7 @@ public class CreateData : MonoBehaviour {
 	 /// </summary>
 	 void OnDestroy(){
 		CallAdClose();
+		AndroidJNI.DeleteGlobalRef(obj_Activity);
+		AndroidJNI.DeleteGlobalRef(cls_OurAppNameActivityClass);
 	 }
 }

@@ -17,10 +17,10 @@ public class GameCheck : MonoBehaviour {
 		System.IntPtr cls_UnityPlayer = AndroidJNI.FindClass("com/unity3d/player/UnityPlayer");
 		System.IntPtr fid_Activity = AndroidJNI.GetStaticFieldID(cls_UnityPlayer, 
 													"currentActivity","Landroid/app/Activity;");
-		obj_Activity = AndroidJNI.GetStaticObjectField(cls_UnityPlayer, fid_Activity);
+		obj_Activity = AndroidJNI.NewGlobalRef(AndroidJNI.GetStaticObjectField(cls_UnityPlayer, fid_Activity));
 		
 		// Find 'OurAppNameActivity' class.
-		cls_OurAppNameActivityClass = AndroidJNI.FindClass("com/mitanix/destroybomb/DestroyerBombActivity");
+		cls_OurAppNameActivityClass = AndroidJNI.NewGlobalRef(AndroidJNI.FindClass("com/mitanix/destroybomb/DestroyerBombActivity"));
 	}
 	
 	void CallAdDisplay(int pos){
@@ -213,14 +213,16 @@ public class GameCheck : MonoBehaviour {
 				int iCurrentLevel = Md.GetCurrentLevel();
 				GameObject filler = GameObject.Find("filler");
 				TimeObj time = (TimeObj)filler.GetComponent(typeof(TimeObj));
-				// A win stores the star count from the timer; a loss sets the star count to 0.
-				// Either way, that level is saved before the scene loads.
-				Md.LD[iCurrentLevel].Star = time.GetStar();
+				// This play's stars go to CurrentScore for the result screen: the timer's count for a
+				// win, 0 for a loss. Star keeps the best count earned, and that level is saved before
+				// the scene loads.
+				Md.LD[iCurrentLevel].CurrentScore = time.GetStar();
+				Md.LD[iCurrentLevel].Star = Mathf.Max(Md.LD[iCurrentLevel].Star, Md.LD[iCurrentLevel].CurrentScore);
 				Md.SaveData(iCurrentLevel);
 				UnlockLevel(Md, iCurrentLevel);
 			} else {
 				int iCurrentLevel = Md.GetCurrentLevel();
-				Md.LD[iCurrentLevel].Star = 0;
+				Md.LD[iCurrentLevel].CurrentScore = 0;
 				Md.SaveData(iCurrentLevel);
 			}
 			Application.LoadLevel (levelname);
@@ -251,5 +253,7 @@ public class GameCheck : MonoBehaviour {
 		// otherwise keep playing after the scene ends.
 		Md.StopPlay("scene");
 		CallAdClose();
+		AndroidJNI.DeleteGlobalRef(obj_Activity);
+		AndroidJNI.DeleteGlobalRef(cls_OurAppNameActivityClass);
 	}
 }

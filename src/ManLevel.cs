@@ -53,8 +53,8 @@ public class ManLevel : MonoBehaviour {
 	{  
 		nint cls_UnityPlayer = AndroidJNI.FindClass("com/unity3d/player/UnityPlayer");  
 		nint fieldID_activity = AndroidJNI.GetStaticFieldID(cls_UnityPlayer,"currentActivity","Landroid/app/Activity;");  
-		obj_Activity = AndroidJNI.GetStaticObjectField(cls_UnityPlayer, fieldID_activity);  
-		cls_OurAppNameActivityClass = AndroidJNI.FindClass("com/mitanix/destroybomb/DestroyerBombActivity");  
+		obj_Activity = AndroidJNI.NewGlobalRef(AndroidJNI.GetStaticObjectField(cls_UnityPlayer, fieldID_activity));  
+		cls_OurAppNameActivityClass = AndroidJNI.NewGlobalRef(AndroidJNI.FindClass("com/mitanix/destroybomb/DestroyerBombActivity"));  
 	}  
 	
 	/// <summary>
@@ -401,5 +401,7 @@ public class ManLevel : MonoBehaviour {
 	void OnDestroy()
 	{
 		CallAdClose();
+		AndroidJNI.DeleteGlobalRef(obj_Activity);
+		AndroidJNI.DeleteGlobalRef(cls_OurAppNameActivityClass);
 	}
 }

@@ -30,9 +30,9 @@ public class OverObj : MonoBehaviour
 		IntPtr fieldID = AndroidJNI.GetStaticFieldID (cls, "currentActivity", "Landroid/app/Activity;");
 		// Every Java call below goes to this activity object; each is skipped when it is not a
 		// DestroyerBombActivity.
-		obj_Activity = AndroidJNI.GetStaticObjectField (cls, fieldID);
+		obj_Activity = AndroidJNI.NewGlobalRef (AndroidJNI.GetStaticObjectField (cls, fieldID));
 		//与java交互的类
-		cls_OurAppNameActivityClass = AndroidJNI.FindClass ("com/mitanix/destroybomb/DestroyerBombActivity");
+		cls_OurAppNameActivityClass = AndroidJNI.NewGlobalRef (AndroidJNI.FindClass ("com/mitanix/destroybomb/DestroyerBombActivity"));
 	}	
 	
 	//调用海外的游戏
@@ -138,7 +138,7 @@ public class OverObj : MonoBehaviour
 		Star[2].active = false;
 		
 		// Zero or fewer stars counts as a failed level for both the sound and the result title.
-		if(MD.LD[MD.GetCurrentLevel()].Star <= 0)
+		if(MD.LD[MD.GetCurrentLevel()].CurrentScore <= 0)
 		{
 			MD.PlaySource("LevelFail" , false , 1);
 		}
@@ -181,7 +181,7 @@ public class OverObj : MonoBehaviour
 		// level's star count ends the chain. Example: with 2 stars, calls take State to 1 then 2,
 		// and the third call finds nothing left to show.
 		State ++;
-		if(State < MD.LD[MD.GetCurrentLevel()].Star)
+		if(State < MD.LD[MD.GetCurrentLevel()].CurrentScore)
 		{
 			Star[State].active = true;
 			exSpriteAnimation anim  = (exSpriteAnimation) Star[State].GetComponent(typeof (exSpriteAnimation));
@@ -192,7 +192,7 @@ public class OverObj : MonoBehaviour
 			PlayStar(Star[State].transform.position);
 		}
 		else //星星出完了，如果得到三个星星就显示大礼包
-			if(MD.LD[MD.GetCurrentLevel()].Star == 3)
+			if(MD.LD[MD.GetCurrentLevel()].CurrentScore == 3)
 			{
 				//展示宝箱
 				GameObject obj1 = Instantiate(mReward) as GameObject;
@@ -227,7 +227,7 @@ public class OverObj : MonoBehaviour
 			if(State < 0)
 			{
 				State ++;
-				if(State < MD.LD[MD.GetCurrentLevel()].Star)
+				if(State < MD.LD[MD.GetCurrentLevel()].CurrentScore)
 				{
 					Star[State].active = true;
 					exSpriteAnimation anim  = (exSpriteAnimation) Star[State].GetComponent(typeof (exSpriteAnimation));
@@ -270,12 +270,12 @@ public class OverObj : MonoBehaviour
 	void DisplayResult()
 	{
 		//判断关卡是否过关
-		if(MD.LD[MD.GetCurrentLevel()].Star <= 0 || (MD.GetCurrentLevel() == MD.MaxLevel - 1))
+		if(MD.LD[MD.GetCurrentLevel()].CurrentScore <= 0 || (MD.GetCurrentLevel() == MD.MaxLevel - 1))
 		{
 			GameObject obj = GameObject.Find("Result");
 			exSprite spr = (exSprite) obj.GetComponent(typeof (exSprite));
 			//不过关就设置为 过关失败
-			if(MD.LD[MD.GetCurrentLevel()].Star <= 0)
+			if(MD.LD[MD.GetCurrentLevel()].CurrentScore <= 0)
 			{
 				spr.SetSprite(spr.atlas , 
 				              spr.atlas.GetIndexByName("lcf_txt_levelfailed") , 
@@ -359,5 +359,7 @@ public class OverObj : MonoBehaviour
 	{
 		// The ad opened in Awake is closed when this screen goes away.
 		CallAdClose ();
+		AndroidJNI.DeleteGlobalRef (obj_Activity);
+		AndroidJNI.DeleteGlobalRef (cls_OurAppNameActivityClass);
 	}
 }

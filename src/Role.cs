@@ -185,7 +185,7 @@ public class Role : MonoBehaviour
 	void OnCollisionEnter(Collision obj)
 	{
 		//boom master是底部方块， 播放爆炸动画
-		if(obj.gameObject.name.IndexOf("LandCollider") >=0)
+		if(obj.gameObject.name.IndexOf("LandCollider") >=0 && mState != 6)
 		{
 			GameCheck gck = (GameCheck) GameObject.Find("Main Camera").GetComponent(typeof (GameCheck));
 			gck.PlayerDown();

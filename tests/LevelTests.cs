@@ -231,14 +231,14 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void RetryReplaysWithNoStarsBackGoesToTheLevelSelect()
+	public void RetryReplaysKeepingTheEarnedStarsBackGoesToTheLevelSelect()
 	{
 		using (Play p = Level(1))
 		{
 			Data.LD[0].Star = 2;
 			p.Do("tap Retry");
 			Assert.Equal(new[] { "print Game is Over:False,Reason=2", "stop scene", "activity EndAd", "scene sce1" }, p.Lines.SkipWhile(l => !l.StartsWith("print")).Take(4));
-			Assert.Equal(0, p.Saved("DestroyData_LD_0_Star"));
+			Assert.Equal(2, p.Saved("DestroyData_LD_0_Star"));
 			p.Do("tap Back");
 			Assert.Contains("scene SelLevel", p.Lines);
 		}

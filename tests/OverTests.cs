@@ -68,6 +68,20 @@ public class OverTests
 	}
 
 	[Fact]
+	public void AReplayShowsItsOwnResultAndKeepsTheBestStars()
+	{
+		using (Play p = Over(1, true))
+		{
+			p.Do("tap MenuReplay", "tap Wood1", "wait 2.5");
+			Assert.Equal("lcf_txt_levelfailed", Sprite("Result"));
+			Assert.Equal(3, p.Saved("DestroyData_LD_0_Star"));
+			p.Do("tap MenuReplay", "wait 40", "tap Wood2", "wait 4");
+			Assert.Equal(new[] { true, true, false }, new[] { "Star1", "Star2", "Star3" }.Select(Shown));
+			Assert.Equal(3, p.Saved("DestroyData_LD_0_Star"));
+		}
+	}
+
+	[Fact]
 	public void ReplayRestartsTheLevelNextGoesOnAndIsSaved()
 	{
 		using (Play p = Over(1, true))

@@ -51,6 +51,7 @@ namespace UnityEngine
 	{
 		public const float Infinity = float.PositiveInfinity;
 		public static float Abs(float f) => System.Math.Abs(f);
+		public static int Max(int a, int b) => System.Math.Max(a, b);
 	}
 
 	public static class Random
