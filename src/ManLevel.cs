@@ -1,9 +1,10 @@
 using UnityEngine;
+using IntPtr = System.IntPtr;
 
 public class ManLevel : MonoBehaviour {
 
-	nint obj_Activity;  
-	nint cls_OurAppNameActivityClass;  
+	IntPtr obj_Activity;  
+	IntPtr cls_OurAppNameActivityClass;  
 	    
 	public GameObject mLevelObj;
 	public float mCenter;
@@ -51,8 +52,8 @@ public class ManLevel : MonoBehaviour {
 	
 	void InitAndroidCall()  
 	{  
-		nint cls_UnityPlayer = AndroidJNI.FindClass("com/unity3d/player/UnityPlayer");  
-		nint fieldID_activity = AndroidJNI.GetStaticFieldID(cls_UnityPlayer,"currentActivity","Landroid/app/Activity;");  
+		IntPtr cls_UnityPlayer = AndroidJNI.FindClass("com/unity3d/player/UnityPlayer");  
+		IntPtr fieldID_activity = AndroidJNI.GetStaticFieldID(cls_UnityPlayer,"currentActivity","Landroid/app/Activity;");  
 		obj_Activity = AndroidJNI.NewGlobalRef(AndroidJNI.GetStaticObjectField(cls_UnityPlayer, fieldID_activity));  
 		cls_OurAppNameActivityClass = AndroidJNI.NewGlobalRef(AndroidJNI.FindClass("com/mitanix/destroybomb/DestroyerBombActivity"));  
 	}  
@@ -63,7 +64,7 @@ public class ManLevel : MonoBehaviour {
 	/// </summary>
 	void CallAdDisplay(int pos)  
 	{  
-		nint methodID_function1 = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass,"StartAd","(I)V");  
+		IntPtr methodID_function1 = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass,"StartAd","(I)V");  
 		if(AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass))  
 		{  
 			jvalue[] jarg = new jvalue[1];  
@@ -74,7 +75,7 @@ public class ManLevel : MonoBehaviour {
 
 	void CallAdClose()  
 	{  
-		nint methodID_function1 = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass,"EndAd","()V");  
+		IntPtr methodID_function1 = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass,"EndAd","()V");  
 		if(AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass))  
 		{  
 			jvalue[] jarg = new jvalue[1];  
