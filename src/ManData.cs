@@ -30,7 +30,7 @@ public class ManData : MonoBehaviour {
 	public void SetCurrentLevel(int LevelNum)
 	{
 		// Out-of-range indices are ignored, and the previous current level is kept.
-		if(LevelNum >= 0 && LevelNum < 60)
+		if(LevelNum >= 0 && LevelNum < MaxLevel)
 			mCurrentLevel = LevelNum;
 	}
 	
@@ -75,12 +75,12 @@ public class ManData : MonoBehaviour {
 
     void InitData()
     {
-        LD = new LevlelData[60];
+        LD = new LevlelData[MaxLevel];
         // The DestroyMapData key marks that save data exists. Keys stay as written; the BestScore
         // key's spelling must match between load and save. CurrentScore is never loaded.
         if(PlayerPrefs.HasKey("DestroyMapData"))            //判断是否有保存的地图数据，如果有就加载保存过的数据。
         {
-            for (int i = 0; i < 60; i++ )
+            for (int i = 0; i < MaxLevel; i++ )
             {
                 LD[i] = new LevlelData();
                 LD[i].Star = PlayerPrefs.GetInt("DestroyData_LD_" + i.ToString() + "_Star");
@@ -96,7 +96,7 @@ public class ManData : MonoBehaviour {
         }
         else                                                //否则，重开始游戏的话，就用默认的地图数据。
         {
-            for (int i = 0; i < 60; i++)
+            for (int i = 0; i < MaxLevel; i++)
             {
                 LD[i] = new LevlelData();
                 LD[i].Star = 0;
@@ -142,7 +142,7 @@ public class ManData : MonoBehaviour {
     public void SavaAllData()
     {
         PlayerPrefs.SetInt("DestroyMapData", 1);
-        for (int i = 0; i < 60; i++)
+        for (int i = 0; i < MaxLevel; i++)
         {
             SaveData(i);
         }

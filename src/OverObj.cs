@@ -284,9 +284,7 @@ public class OverObj : MonoBehaviour
 			
 			//检查下一个关卡是否解锁
 			bool bLock = false;
-			// A level count of 60 is written in here, separate from MaxLevel; index 60 and above
-			// counts as locked.
-			if(MD.GetCurrentLevel() + 1 < 60)
+			if(MD.GetCurrentLevel() + 1 < MD.MaxLevel)
 			{
 				if(MD.LD[MD.GetCurrentLevel() + 1].State == 0)
 				{
