@@ -83,8 +83,8 @@ public class ExitObj : MonoBehaviour {
 				
 					// This requires a CreateData component on the same camera, which puts the exit
 					// button in the menu scene only.
-					CreateData obj2 = (CreateData)camera.GetComponent(typeof( CreateData) );
-					obj2.CallAdSplash();
+					CreateData createData = (CreateData)camera.GetComponent(typeof( CreateData) );
+					createData.CallAdSplash();
 				}else{
 					//精灵回复下
 					exSprite sp2 =(exSprite) GetComponent(typeof(exSprite));

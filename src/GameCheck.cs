@@ -24,24 +24,24 @@ public class GameCheck : MonoBehaviour {
 	}
 	
 	void CallAdDisplay(int pos){
-		System.IntPtr method_Cyg = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "StartAd", "(I)V");
+		System.IntPtr methodID = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "StartAd", "(I)V");
 		// The call runs only when the current activity is the host activity class, so the ad
 		// methods are never invoked on some other activity.
 		if(AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass)){
 			// Call method on the instance
 			jvalue[] parameter = new jvalue[1];
 			parameter[0].i=pos;
-			AndroidJNI.CallVoidMethod(obj_Activity, method_Cyg, parameter);
+			AndroidJNI.CallVoidMethod(obj_Activity, methodID, parameter);
 		}
 	}
 	
 	
 	void CallAdClose(){
-		System.IntPtr method_Cyg = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "EndAd", "()V");
+		System.IntPtr methodID = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "EndAd", "()V");
 		if(AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass)){
 			// Call method on the instance
 			jvalue[] parameter = new jvalue[1];
-			AndroidJNI.CallVoidMethod(obj_Activity, method_Cyg, parameter);
+			AndroidJNI.CallVoidMethod(obj_Activity, methodID, parameter);
 		}
 	}
 	// Use this for initialization
@@ -95,7 +95,7 @@ public class GameCheck : MonoBehaviour {
 			{
 				GameObject[] gos = GameObject.FindGameObjectsWithTag ("Player");
 				
-				bool bLow = false;
+				bool bMoving = false;
 				
 				for (int i = 0; i < gos.Length; i ++){
 	            	// Any Player body still moving faster than 0.1 on x, y or spin counts as
@@ -104,14 +104,14 @@ public class GameCheck : MonoBehaviour {
 						|| Mathf.Abs(gos[i].rigidbody.velocity.y) > 0.1
 						|| Mathf.Abs(gos[i].rigidbody.angularVelocity.z) > 0.1)
 					{
-						bLow = true;
+						bMoving = true;
 						break;
 					}
 	        	}
 				
 				// A level counts as won only while no player has fallen; a fall is handled by the
 				// loss check below.
-				if(!bLow && !bPlayerDown)
+				if(!bMoving && !bPlayerDown)
 				{
 					GameOver(true, 0, "Over");
 				}

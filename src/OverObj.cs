@@ -113,16 +113,16 @@ public class OverObj : MonoBehaviour
 	{
 		mStarPar = GameObject.Find("Reward Each Star");
 		//设置数据
-		GameObject Test = GameObject.FindGameObjectWithTag("data");
+		GameObject data = GameObject.FindGameObjectWithTag("data");
 		Camera c_Camera = (Camera)GameObject.Find("Main Camera").GetComponent(typeof(Camera));
 		// Moves the data object onto the main camera's position.
-		Test.transform.Translate(c_Camera.transform.position.x - Test.transform.position.x , 
-		                         c_Camera.transform.position.y - Test.transform.position.y ,
-		                         c_Camera.transform.position.z - Test.transform.position.z
+		data.transform.Translate(c_Camera.transform.position.x - data.transform.position.x , 
+		                         c_Camera.transform.position.y - data.transform.position.y ,
+		                         c_Camera.transform.position.z - data.transform.position.z
 		);
-	    if (Test != null) 
+	    if (data != null) 
 	    {
-	      	MD = (ManData) Test.GetComponent(typeof (ManData));
+	      	MD = (ManData) data.GetComponent(typeof (ManData));
 	    }
 		//设置界面上显示的关卡数
 		DisplayLevelNum();
@@ -170,8 +170,8 @@ public class OverObj : MonoBehaviour
 		// Keeps the emitter's own z so the particles draw at their usual depth, and moves only x
 		// and y onto the star.
 		mStarPar.transform.position = new Vector3(pos.x , pos.y , mStarPar.transform.position.z);
-		ParticleEmitter clone1 = (ParticleEmitter)mStarPar.GetComponent(typeof(ParticleEmitter));
-		clone1.Emit();
+		ParticleEmitter emitter = (ParticleEmitter)mStarPar.GetComponent(typeof(ParticleEmitter));
+		emitter.Emit();
 	}
 	
 	//一个星星出来结束

@@ -16,10 +16,10 @@ public class RateNo : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		GameObject Test = GameObject.FindGameObjectWithTag("data");
-	    if (Test != null)
+		GameObject data = GameObject.FindGameObjectWithTag("data");
+	    if (data != null)
 	    {
-	      	MD = (ManData) Test.GetComponent(typeof (ManData));
+	      	MD = (ManData) data.GetComponent(typeof (ManData));
 	    }
 	}
 	

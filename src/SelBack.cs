@@ -120,8 +120,8 @@ public class SelBack : MonoBehaviour
 						GameCheck gck = (GameCheck) GameObject.Find("Main Camera").GetComponent(typeof (GameCheck));
 						if(gck != null)
 						{
-							GameObject Test = GameObject.FindGameObjectWithTag("data");
-							ManData MD = (ManData) Test.GetComponent(typeof (ManData));
+							GameObject data = GameObject.FindGameObjectWithTag("data");
+							ManData MD = (ManData) data.GetComponent(typeof (ManData));
 							// Restart goes through GameCheck with the scene name "sce" plus the
 							// level number starting at 1, for example level index 4 gives "sce5".
 							gck.GameOver(false , 2 , "sce" + (MD.GetCurrentLevel() + 1));
@@ -132,10 +132,10 @@ public class SelBack : MonoBehaviour
 						//切换场景 Menu
 						Application.LoadLevel(SceName);
 						//播放音效
-						GameObject Test = GameObject.FindGameObjectWithTag("data");
-						if(Test != null)
+						GameObject data = GameObject.FindGameObjectWithTag("data");
+						if(data != null)
 						{
-							ManData md = (ManData) Test.GetComponent(typeof (ManData));
+							ManData md = (ManData) data.GetComponent(typeof (ManData));
 							md.PlaySource("button" , false , 1);
 						}
 					}

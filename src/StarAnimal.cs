@@ -17,8 +17,8 @@ public class StarAnimal : MonoBehaviour {
     /// </summary>
     void StarOver()
     {
-        GameObject gate = GameObject.Find("Panel");
-        OverObj oov = (OverObj)gate.GetComponent(typeof(OverObj));
-        oov.OverStar();
+        GameObject panel = GameObject.Find("Panel");
+        OverObj overScript = (OverObj)panel.GetComponent(typeof(OverObj));
+        overScript.OverStar();
     }
 }
