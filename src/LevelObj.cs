@@ -23,10 +23,9 @@ public class LevelObj : MonoBehaviour {
 			Touch touch = Input.GetTouch (0);
 			if (touch.phase == TouchPhase.Moved)
 			{
-				Touch touch2 = Input.GetTouch (0);
 				// A horizontal drag of more than 5 pixels marks the touch as a scroll, which
 				// blocks level selection until the touch ends.
-				if(Mathf.Abs(touch2.deltaPosition.x) > 5.0f)
+				if(Mathf.Abs(touch.deltaPosition.x) > 5.0f)
 					bMove = true;
 			}
 		}

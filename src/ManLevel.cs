@@ -35,7 +35,7 @@ public class ManLevel : MonoBehaviour {
 	int state = 0;
 
 	GameObject LoadObj;
-	GameObject ParOjb;
+	GameObject ParObj;
 	GameObject LoObj;
 
 	// Use this for initialization
@@ -88,8 +88,8 @@ public class ManLevel : MonoBehaviour {
 		state = 0;
 
 		LoadObj = GameObject.Find("Load");
-		ParOjb = LoadObj.transform.FindChild("Bomb Fire").gameObject;
-		ParOjb.active = false;
+		ParObj = LoadObj.transform.FindChild("Bomb Fire").gameObject;
+		ParObj.active = false;
 
 		LoObj = LoadObj.transform.FindChild("loading").gameObject;
 		LoObj.active = false;
@@ -201,11 +201,9 @@ public class ManLevel : MonoBehaviour {
 			{
 				if(!bMove)
 				{
-					Touch t2 = Input.GetTouch(0);
-					Vector2 temp = t2.deltaPosition;
 					// A first horizontal move under 5 pixels is not yet a swipe, so taps on level
 					// buttons do not scroll the pages.
-					if(Mathf.Abs(temp.x)<5)
+					if(Mathf.Abs(t.deltaPosition.x)<5)
 					{
 						return;
 					}
@@ -216,18 +214,14 @@ public class ManLevel : MonoBehaviour {
 				// At either end only the inward direction scrolls; the outer direction is ignored.
 				if(mCurPos == mStartPos)
 				{
-					Touch t2 = Input.GetTouch(0);
-					Vector2 temp = t2.deltaPosition;
-					if(temp.x<0)
+					if(t.deltaPosition.x<0)
 					{
 						transform.Translate(Input.GetTouch(0).deltaPosition.x, 0, 0);
 					}
 				}
 				else if(mCurPos == mEndPos)
 				{
-					Touch t2 = Input.GetTouch(0);
-					Vector2 temp = t2.deltaPosition;
-					if(temp.x>0)
+					if(t.deltaPosition.x>0)
 					{
 						transform.Translate(Input.GetTouch(0).deltaPosition.x, 0, 0);
 					}
@@ -376,7 +370,7 @@ public class ManLevel : MonoBehaviour {
 		{
 			LoadObj.active = true;
 			LoObj.active = true;
-			ParOjb.active = true;
+			ParObj.active = true;
 			GameObject result = GameObject.Find ("BackBut");
 			if (result != null) {
 				result.active = false;		

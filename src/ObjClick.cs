@@ -72,7 +72,6 @@ public class ObjClick : MonoBehaviour {
 		Vector3[] posArray = new Vector3[8];
 		
 		int number = 0;
-		bool isoutscreen = false;
 		
 		//检测物体是否出屏幕
 		posArray[0] = new Vector3(renderer.bounds.center.x+renderer.bounds.extents.x,renderer.bounds.center.y+renderer.bounds.extents.y,renderer.bounds.center.z+renderer.bounds.extents.z);
@@ -95,17 +94,9 @@ public class ObjClick : MonoBehaviour {
 			}
 		}
 		
-		// Points behind the camera can still project inside the screen rectangle and keep this
-		// false.
-		if(number == 8)
-		{
-			isoutscreen = true;
-		}
-		else{
-			isoutscreen = false;
-		}
-		
-		return isoutscreen;
+		// Points behind the camera can still project inside the screen rectangle and keep the
+		// result false.
+		return number == 8;
 		
 	}
 }

@@ -20,8 +20,8 @@ public class RabbitObj : MonoBehaviour
 	void Start () 
 	{
 		//设置数据
-		GameObject Test = GameObject.FindGameObjectWithTag("data");
-	    MD = (ManData) Test.GetComponent(typeof (ManData));
+		GameObject data = GameObject.FindGameObjectWithTag("data");
+	    MD = (ManData) data.GetComponent(typeof (ManData));
 		
 		//随机选择兔子状态0左1右
 		mType = UnityEngine.Random.Range(0 , 2);
@@ -124,10 +124,9 @@ public class RabbitObj : MonoBehaviour
 					{
 						//左移
 						transform.Translate(-mShudu * Time.deltaTime , 0 , 0);
-						Vector3 mtemPosition = transform.position;
 						// At the edge the rabbit switches to the other direction, which also
 						// restarts its run timer.
-						if(mtemPosition.x < 19 - mwidth)
+						if(transform.position.x < 19 - mwidth)
 						{
 							SetRabbitState(1);
 						}

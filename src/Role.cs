@@ -47,8 +47,8 @@ public class Role : MonoBehaviour
 		mRandTime = 2 + UnityEngine.Random.Range(1 , 3);
 
 		//设置数据
-		GameObject Test = GameObject.FindGameObjectWithTag("data");
-	    MD = (ManData) Test.GetComponent(typeof (ManData));
+		GameObject data = GameObject.FindGameObjectWithTag("data");
+	    MD = (ManData) data.GetComponent(typeof (ManData));
 	}
 	
 	//动画播放完了就播放一个随机的动画
@@ -202,31 +202,29 @@ public class Role : MonoBehaviour
 	void BombExplode()
 	{
 		//生成小块
-		GameObject temp2 = transform.FindChild("Bomb Explode").gameObject;
+		GameObject explodeObj = transform.FindChild("Bomb Explode").gameObject;
 		//忽略父类父类的扩展
-		temp2.transform.parent = null;
+		explodeObj.transform.parent = null;
 		
-		ParticleEmitter clone1 = (ParticleEmitter)temp2.transform.FindChild("Bomb dust").gameObject.GetComponent(typeof(ParticleEmitter));
-		clone1.Emit();
-		clone1 = (ParticleEmitter)temp2.transform.FindChild("Bomb explode").gameObject.GetComponent(typeof(ParticleEmitter));
-		clone1.Emit();
-		clone1 = (ParticleEmitter)temp2.transform.FindChild("Bomb explode spark").gameObject.GetComponent(typeof(ParticleEmitter));
-		clone1.Emit();
-		clone1 = (ParticleEmitter)temp2.transform.FindChild("Bomb piece").gameObject.GetComponent(typeof(ParticleEmitter));
-		clone1.Emit();
+		ParticleEmitter emitter = (ParticleEmitter)explodeObj.transform.FindChild("Bomb dust").gameObject.GetComponent(typeof(ParticleEmitter));
+		emitter.Emit();
+		emitter = (ParticleEmitter)explodeObj.transform.FindChild("Bomb explode").gameObject.GetComponent(typeof(ParticleEmitter));
+		emitter.Emit();
+		emitter = (ParticleEmitter)explodeObj.transform.FindChild("Bomb explode spark").gameObject.GetComponent(typeof(ParticleEmitter));
+		emitter.Emit();
+		emitter = (ParticleEmitter)explodeObj.transform.FindChild("Bomb piece").gameObject.GetComponent(typeof(ParticleEmitter));
+		emitter.Emit();
 		
 		//播放声音
 		MD.PlaySource("bomb" , false , 1);
 	}
 	
 	/// <summary>
-	/// Despite the name, this returns true while the bomb moves faster than 0.01 on x or y, and
-	/// false when it is at rest.
+	/// True while the bomb moves faster than 0.01 on x or y, false when it is at rest.
 	/// </summary>
-	public bool isStatic()
+	public bool isMoving()
 	{
-		Vector3 test = rigidbody.velocity;
-		if(Mathf.Abs(test.x) > 0.01 || Mathf.Abs(rigidbody.velocity.y) > 0.01)
+		if(Mathf.Abs(rigidbody.velocity.x) > 0.01 || Mathf.Abs(rigidbody.velocity.y) > 0.01)
 		{
 			return true;
 		}		

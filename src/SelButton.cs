@@ -106,13 +106,12 @@ public class SelButton : MonoBehaviour {
                             ml.MoveTo(ml.mCurPos + mWidth * mtype);
                         }
                     }
-                     GameObject mD = null;;
-                     mD = GameObject.FindGameObjectWithTag("data");
+                    GameObject data = GameObject.FindGameObjectWithTag("data");
                     // Button sound plays only when an object tagged "data" exists.
-                    if (mD != null)
+                    if (data != null)
                     {
-                        ManData va = (ManData)mD.GetComponent(typeof(ManData));
-                        va.PlaySource("button", false);
+                        ManData md = (ManData)data.GetComponent(typeof(ManData));
+                        md.PlaySource("button", false);
                     }
                 }
                 else

@@ -56,7 +56,7 @@ public class ShareObj : MonoBehaviour {
         else if (Input.GetMouseButtonUp(0))
         {
             // The camera object is kept because CreateData is read from it after a hit.
-            GameObject tpRainObj = (GameObject)GameObject.Find("Main Camera");
+            GameObject cameraObj = GameObject.Find("Main Camera");
             Camera mCamera = (Camera)GameObject.Find("Main Camera").GetComponent(typeof(Camera));
             if (mCamera != null)
             {
@@ -80,16 +80,15 @@ public class ShareObj : MonoBehaviour {
 
 
                     // Assumes the main camera carries CreateData; no null check is done.
-                    CreateData li = (CreateData)tpRainObj.GetComponent(typeof(CreateData));
+                    CreateData createData = (CreateData)cameraObj.GetComponent(typeof(CreateData));
 
-                    li.CallShareApp();
+                    createData.CallShareApp();
 
-                    GameObject mD = null;
-                    mD = GameObject.FindGameObjectWithTag("data");
-                    if (mD != null)
+                    GameObject data = GameObject.FindGameObjectWithTag("data");
+                    if (data != null)
                     {
-                        ManData va = (ManData)mD.GetComponent(typeof(ManData));
-                        va.PlaySource("button", false);
+                        ManData md = (ManData)data.GetComponent(typeof(ManData));
+                        md.PlaySource("button", false);
                     }
 
                 }

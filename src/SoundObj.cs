@@ -15,11 +15,10 @@ public class SoundObj : MonoBehaviour {
 
     void Start()
     {
-        GameObject mD = null;
-        mD = GameObject.FindGameObjectWithTag("data");
-        if (mD != null)
+        GameObject data = GameObject.FindGameObjectWithTag("data");
+        if (data != null)
         {
-            MD = (ManData)mD.GetComponent(typeof(ManData));
+            MD = (ManData)data.GetComponent(typeof(ManData));
             // The shared ManData value takes priority; the saved preference, default 1 (on), is
             // read only without it.
             sound = MD.sound;
@@ -108,10 +107,10 @@ public class SoundObj : MonoBehaviour {
                     // ManData is looked up again here in case it did not exist at Start.
                     if (MD == null)
                     {
-                        GameObject mD = GameObject.FindGameObjectWithTag("data");
-                        if (mD != null)
+                        GameObject data = GameObject.FindGameObjectWithTag("data");
+                        if (data != null)
                         {
-                            MD = (ManData)mD.GetComponent(typeof(ManData));
+                            MD = (ManData)data.GetComponent(typeof(ManData));
                         }
                     }
                     if (MD != null)

@@ -44,12 +44,11 @@ public class TimeObj : MonoBehaviour {
             if (mStartExplode<0)
             {
                 mParticle.active = false;
-                GameObject[] gos;
-                gos = GameObject.FindGameObjectsWithTag("Player");
+                GameObject[] gos = GameObject.FindGameObjectsWithTag("Player");
                 foreach (GameObject go in gos)
                 {
-                    Role lvv = (Role)go.GetComponent(typeof(Role));
-                    lvv.explode();
+                    Role role = (Role)go.GetComponent(typeof(Role));
+                    role.explode();
                 }
                 mStartExplode = Time.fixedTime;
             }
@@ -60,7 +59,7 @@ public class TimeObj : MonoBehaviour {
     {
         // The fire particle sits at the top of the bar: at per 0.5 it is halfway up from the
         // bottom.
-        mParticle.transform.position = new Vector3(mParticle.transform.position.x, mMiny + mMaxy * per, mParticle.transform.position.z);;
+        mParticle.transform.position = new Vector3(mParticle.transform.position.x, mMiny + mMaxy * per, mParticle.transform.position.z);
 
         // The sprite is centred, so its centre moves to half the filled height while scale.y
         // shrinks to per, keeping the bottom fixed.
